@@ -1,0 +1,41 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace LorneVex
+{
+    public class VirtualCurrencyLoader : MonoBehaviour
+    {
+        public eVirtualCurrencyType virtualCurrencyType;
+
+        private void OnEnable()
+        {
+            // The event is static, so this subscription is paired with the removal in OnDisable.
+            EventHandler.OnCurrencyUpdate.AddListener(UpdateVirtualCurrency);
+        }
+        
+        private void OnDisable()
+        {
+            EventHandler.OnCurrencyUpdate.RemoveListener(UpdateVirtualCurrency);
+        }
+
+        /// <summary>
+        /// Awake runs before the first OnEnable, so the display refreshes once before any update is
+        /// sent.
+        /// </summary>
+        void Awake()
+        {
+            UpdateVirtualCurrency();
+        }
+
+        public void UpdateVirtualCurrency()
+        {
+            switch (virtualCurrencyType)
+            {
+                case eVirtualCurrencyType.Silver:
+                    break;
+                case eVirtualCurrencyType.Gold:
+                    break;
+            }
+        }
+    }
+}
