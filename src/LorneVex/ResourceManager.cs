@@ -1,5 +1,4 @@
 using UnityEngine;
-using GoogleARCore;
 using UnityEngine.UI;
 using VoxelPlay;
 using System.Linq;
