@@ -252,13 +252,12 @@ namespace LorneVex
             GameAnalytics.NewDesignEvent("UI_Navigation:RateUs_Panel:Panel_Opened");
         }
         /// <summary>
-        /// Closes panel 02, but the "No" events logged suggest it is reached from panel 01, which
-        /// this method does not hide.
+        /// Answers No on the enjoying-game panel 01: hides it and opens the feedback panel.
         /// </summary>
         public void OpenRateUsPanel3()
         {
             PlayButtonSFX();
-            rateUSPanel02.SetActive(false);
+            rateUSPanel01.SetActive(false);
             rateUSPanel03.SetActive(true);
             GameAnalytics.NewDesignEvent("UI_Navigation:EnjoyingGame_Panel:No_BtnClick");
             GameAnalytics.NewDesignEvent("UI_Navigation:EnjoyingGame_Panel:Panel_Closed");

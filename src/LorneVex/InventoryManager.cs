@@ -160,7 +160,7 @@ namespace LorneVex
             // The whole craftable array is saved after each use, so the stored count matches the
             // one in memory.
             UpdateCraftableItemsToInventory();
-
+            EventHandler.OnItemUsed.Send(currentCraftableItem.ID);
         }
 
 

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 namespace LorneVex
 {
-    public class VirtualCurrencyLoader : MonoBehaviour
+    public class VirtualCurrencyLoader : VirtualCurrencyHandler
     {
         public eVirtualCurrencyType virtualCurrencyType;
 
@@ -32,8 +32,10 @@ namespace LorneVex
             switch (virtualCurrencyType)
             {
                 case eVirtualCurrencyType.Silver:
+                    GetComponent<Text>().text = PLAYER_CURRENT_SILVER.ToString();
                     break;
                 case eVirtualCurrencyType.Gold:
+                    GetComponent<Text>().text = PLAYER_CURRENT_GOLD.ToString();
                     break;
             }
         }

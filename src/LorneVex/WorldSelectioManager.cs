@@ -79,9 +79,9 @@ namespace LorneVex
         private void AddDefaultWorld()
         {
              newWorld = new VoxelWorld();
-             // Gives the default world ID 1 but leaves lastVoxelID unchanged, so on a fresh list
-             // the next created world also gets ID 1.
+             // The default world takes ID 1, so the next created world follows it.
              newWorld.ID = 1;
+             lastVoxelID = newWorld.ID;
              newWorld.worldName = "My World"; 
              voxelWorldsList.Add(newWorld);
              PopulateNewWorld(newWorld);
