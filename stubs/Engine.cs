@@ -77,7 +77,7 @@ namespace UnityEngine
 		public static void Frame(float seconds)
 		{
 			Time.deltaTime = seconds * Time.timeScale;
-			now = Math.Round(now + Time.deltaTime, 6);
+			now = After(Time.deltaTime);
 			keysDown.UnionWith(keysPressed);
 			keysPressed.Clear();
 			var live = components.OfType<MonoBehaviour>().ToList();
@@ -221,10 +221,15 @@ namespace UnityEngine
 
 		internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat)
 		{
-			invokes.Add(new Invocation { target = target, method = method, time = now + time, repeat = repeat });
+			invokes.Add(new Invocation { target = target, method = method, time = After(time), repeat = repeat });
 		}
 
-		internal static void Destroy(GameObject go, float delay) { destroys.Add((go, now + delay)); }
+		internal static void Destroy(GameObject go, float delay) { destroys.Add((go, After(delay))); }
+
+		/// <summary>
+		/// The game time that many seconds from now, rounded as the clock is.
+		/// </summary>
+		internal static double After(float seconds) { return Math.Round(now + seconds, 6); }
 
 		internal static AsyncOperation LoadAsync(string sceneName)
 		{

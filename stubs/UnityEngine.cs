@@ -356,7 +356,7 @@ namespace UnityEngine
 
 		public void Play()
 		{
-			playingUntil = loop ? double.MaxValue : Engine.now + clip.length;
+			playingUntil = loop ? double.MaxValue : Engine.After(clip.length);
 			Console.WriteLine("[Audio] " + name + " plays " + clip.name + (loop ? " (looping)" : ""));
 		}
 
@@ -368,7 +368,7 @@ namespace UnityEngine
 
 		public void PlayOneShot(AudioClip clip)
 		{
-			playingUntil = Math.Max(playingUntil, Engine.now + clip.length);
+			playingUntil = Math.Max(playingUntil, Engine.After(clip.length));
 			Console.WriteLine("[Audio] " + name + " plays " + clip.name + " once");
 		}
 
