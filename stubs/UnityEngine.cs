@@ -313,8 +313,9 @@ namespace UnityEngine
 
 		public static void Save()
 		{
-			Directory.CreateDirectory(folder ?? Application.persistentDataPath);
-			File.WriteAllText(FilePath, JsonSerializer.Serialize(Prefs));
+			string json = JsonSerializer.Serialize(Prefs);
+			Directory.CreateDirectory(folder);
+			File.WriteAllText(FilePath, json);
 		}
 
 		internal static void Unload() { store = null; }
