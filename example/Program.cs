@@ -111,7 +111,7 @@ public static class Program
 		var component = Engine.Components.Where(c => c.GetType().Name == name).OrderBy(c => c.gameObject.activeInHierarchy ? 0 : 1).FirstOrDefault();
 		if (component != null)
 			return component;
-		var go = Engine.Objects.Where(g => g.name == name).OrderBy(g => g.activeInHierarchy ? 0 : 1).FirstOrDefault();
+		var go = Live(name);
 		if (go != null)
 			return go;
 		Type type = types.FirstOrDefault(t => t.Name == name);
@@ -125,6 +125,14 @@ public static class Program
 		MemberInfo member = ownerType.GetMember(name.Substring(dot + 1), Members).First(m => m is FieldInfo || m is PropertyInfo);
 		object instance = owner is Type ? null : owner;
 		return member is FieldInfo field ? field.GetValue(instance) : ((PropertyInfo)member).GetValue(instance);
+	}
+
+	/// <summary>
+	/// A live GameObject by its name, an active one first.
+	/// </summary>
+	static GameObject Live(string name)
+	{
+		return Engine.Objects.Where(g => g.name == name).OrderBy(g => g.activeInHierarchy ? 0 : 1).FirstOrDefault();
 	}
 
 	/// <summary>
@@ -145,7 +153,7 @@ public static class Program
 		if (type.IsPrimitive)
 			return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 		if (type == typeof(GameObject))
-			return Engine.Objects.Where(g => g.name == text).OrderBy(g => g.activeInHierarchy ? 0 : 1).First();
+			return Live(text) ?? throw new ArgumentException("no GameObject " + text);
 		if (typeof(Component).IsAssignableFrom(type))
 			return Engine.Components.First(c => type.IsInstanceOfType(c) && c.name == text);
 		if (typeof(Object).IsAssignableFrom(type))

@@ -209,8 +209,7 @@ namespace UnityEngine
 				change();
 				return;
 			}
-			var tree = Tree(go);
-			var affected = components.OfType<MonoBehaviour>().Where(b => tree.Contains(b.gameObject)).ToList();
+			var affected = Behaviours(Tree(go));
 			change();
 			foreach (var behaviour in affected)
 				if (behaviour.gameObject.activeInHierarchy)
@@ -295,6 +294,11 @@ namespace UnityEngine
 			return tree;
 		}
 
+		static List<MonoBehaviour> Behaviours(List<GameObject> tree)
+		{
+			return components.OfType<MonoBehaviour>().Where(b => tree.Contains(b.gameObject)).ToList();
+		}
+
 		static void AwakeEnable(MonoBehaviour behaviour)
 		{
 			if (!behaviour.awoken)
@@ -323,7 +327,7 @@ namespace UnityEngine
 			if (root.destroyed)
 				return;
 			var tree = Tree(root);
-			foreach (var behaviour in components.OfType<MonoBehaviour>().Where(b => tree.Contains(b.gameObject)).ToList())
+			foreach (var behaviour in Behaviours(tree))
 				Disable(behaviour);
 			foreach (var go in tree)
 			{
