@@ -140,7 +140,7 @@ public class RewardedVideoManger : MonoBehaviour
             {
                 ResourceManager.instance.DoubleResources();
                 GamePlayManager.instance.ShowOfferPanel(false);
-                GameAnalytics.NewDesignEvent("RewardedVideo:Doubel_Resources_Offer_Panel:Resources_VideoShown");
+                GameAnalytics.NewDesignEvent("RewardedVideo:Doubel_Resources_Offer_Panel:Resources_VideoCompleted");
                 break;
             }
             default:

@@ -232,6 +232,10 @@ public class GamePlayTests : GameTest
 		Assert.False(npc.fillBar.transform.parent.gameObject.activeSelf);
 		Assert.Equal(0f, npc.fillBar.transform.localScale.x);
 		Assert.Equal(new[] { 1, 1 }, new[] { dead, enemies });
+		npc.gameObject.SetActive(false);
+		npc.gameObject.SetActive(true);
+		Assert.True(npc.fillBar.transform.parent.gameObject.activeSelf);
+		Assert.Equal(1f, npc.fillBar.transform.localScale.x);
 		EventHandler.OnEnemyDead.RemoveListener(enemyDead);
 	}
 }

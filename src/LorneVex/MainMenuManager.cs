@@ -112,8 +112,8 @@ namespace LorneVex
             playButton.interactable = false;
             AdsAnalyticsManager.instance.ShowSelectionSceneAd();
             GameAnalytics.NewDesignEvent("UI_Navigation:Main_Menu_Screen:Play_BtnClick");
-            GameAnalytics.NewDesignEvent("UI_Navigation:World_Selection_Screen:Screen_Closed");
-            GameAnalytics.NewDesignEvent("UI_Navigation:Main_Menu_Screen:Screen_Opened");
+            GameAnalytics.NewDesignEvent("UI_Navigation:Main_Menu_Screen:Screen_Closed");
+            GameAnalytics.NewDesignEvent("UI_Navigation:World_Selection_Screen:Screen_Opened");
         }
 
         public void LoadScene()

@@ -44,7 +44,11 @@ namespace LorneVex
         public void SetCurrentHealth()
         {
             currentHealth = maxHealth;
+            // A revived NPC shows its bar again, full.
+            fillBar.transform.parent.gameObject.SetActive(true);
             barScale = fillBar.transform.localScale;
+            barScale.x = 1;
+            fillBar.transform.localScale = barScale;
             isDead = false;
         }
 
