@@ -61,7 +61,7 @@ namespace LorneVex {
                                                 new Vector3(transform.position.x, damage.hitPosition.y, transform.position.z) ,
                                                 rotation, damage.attackName, null), SendMessageOptions.DontRequireReceiver);
 
-            currentHealth = TakeDamage((float)damage.value);
+            currentHealth = TakeDamage(damage.value);
 
             UpdateDamageUI();
 

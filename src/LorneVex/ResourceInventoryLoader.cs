@@ -29,7 +29,7 @@ namespace LorneVex
 
         public void PopulateInventoryItem(ResourceItem resourceitem)
         {
-            GameObject item = Instantiate(inventoryItem) as GameObject;
+            GameObject item = Instantiate(inventoryItem);
             item.transform.SetParent(inventoryContentPanel.transform);
             item.transform.ResetTransformScaleAndPosition();
 

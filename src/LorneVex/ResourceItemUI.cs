@@ -72,12 +72,12 @@ namespace LorneVex
         /// </summary>
         public void UpdateResourceItemUI()
         {
-            itemImage.texture = (Texture)itemIcon.textureImage;
+            itemImage.texture = itemIcon.textureImage;
             itemText.text = ("x" + resourceItem.quantity);
         }
         public void UpdateResourceItemDetailUI()
         {
-            itemImage.texture = (Texture)itemIcon.textureImage;
+            itemImage.texture = itemIcon.textureImage;
             // Example: 3 held of 5 needed shows "3/5".
             itemText.text = (resourceItemDetail.quantity + "/" + resourceItem.quantity);
         }

@@ -180,7 +180,7 @@ namespace LorneVex
             if(!string.IsNullOrEmpty(inputFieldName.text))
             {
                 newWorld = new VoxelWorld();
-                newWorld.worldName =  inputFieldName.text.ToString();
+                newWorld.worldName =  inputFieldName.text;
             }
         }
 
