@@ -10,7 +10,7 @@ namespace LorneVex
         public static BluprintOfferManager instance;
         [Tooltip("Enter Time in seconds")]
         public float offerShowTime;
-        float offerShowTime1;
+        float offerRepeatTime;
         public GameObject offerbutton;
         public Text counterText;
         public RewardedVideoManger rewardedVideoManger;
@@ -23,7 +23,7 @@ namespace LorneVex
              // The first check comes after offerShowTime seconds, then every three times that.
              // Example: 20 gives checks at 20 s, 80 s and 140 s.
              Invoke("ShowOfferButton", offerShowTime);
-             offerShowTime1 = offerShowTime*3f;
+             offerRepeatTime = offerShowTime*3f;
         }
 
         void MakeSingleton()
@@ -58,7 +58,7 @@ namespace LorneVex
                 Invoke("HideOfferButton", 10);
             }
             // Rescheduled whether or not an ad was loaded, so the checks keep repeating.
-            Invoke("ShowOfferButton", offerShowTime1);
+            Invoke("ShowOfferButton", offerRepeatTime);
         }        
              
         public void HideOfferButton()
